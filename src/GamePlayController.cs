@@ -109,9 +109,9 @@ public class GamePlayController : MonoBehaviour
 			next.SetActive (false);
 		}
 		Earning.text = 5000.ToString ();
-		int coin = PlayerPrefs.GetInt ("PlayerCoin");
+		int coin = PlayerPrefs.GetInt ("PlayerCoins");
 		coin = coin + 5000;
-		PlayerPrefs.SetInt ("PlayerCoin",coin);
+		PlayerPrefs.SetInt ("PlayerCoins",coin);
 		timecost.text = MissionTime.ToString ("00");
 		Levelcomplete.SetActive (true);
 		Time.timeScale = 0.0001f;

@@ -35,7 +35,7 @@ public class IAP : MonoBehaviour
     {
         for (int i = 0; i < 6; i++)
         {
-            PlayerPrefs.SetInt("VL" + i, 1);
+            PlayerPrefs.SetInt("V" + i + "L", 1);
         }
         iapPanel.transform.GetChild(0).gameObject.SetActive(false);
         iapPanel.transform.GetChild(1).gameObject.SetActive(true);

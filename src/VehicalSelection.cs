@@ -55,11 +55,11 @@ public class VehicalSelection : MonoBehaviour {
     }
     void OnEnable()
     {
-        // Starts at 1 because bus 0 is always unlocked. A missing "VL" key reads as 0, so a bus
+        // Starts at 1 because bus 0 is always unlocked. A missing "V{n}L" key reads as 0, so a bus
         // counts as locked until its key holds a non-zero value.
         for(int i = 1;i<isLocked.Length;i++)
         {
-            if (PlayerPrefs.GetInt("VL" + i) == 0)
+            if (PlayerPrefs.GetInt("V" + i + "L") == 0)
             {
                 isLocked[i] = true;
             }
