@@ -41,13 +41,6 @@ static class Scenes
     static Button[] Choices(GameObject parent, Action<int> choose, params string[] names) =>
         names.Select((name, choice) => Button(name, parent, () => choose(choice))).ToArray();
 
-    static Text Text(string name, GameObject parent)
-    {
-        var text = Add<Text>(name, parent);
-        text.text = "";
-        return text;
-    }
-
     static Image Bar(string name, GameObject parent)
     {
         var image = Add<Image>(name, parent);
@@ -96,7 +89,7 @@ static class Scenes
         var canvas = Make("Canvas");
         var menu = canvas.AddComponent<MainMenu>();
         var iap = Store(canvas);
-        menu.coinsText = Text("coinsText", canvas);
+        menu.coinsText = Add<Text>("coinsText", canvas);
 
         var settings = Add<setting>("settings", canvas);
         var panel = settings.gameObject;
@@ -132,7 +125,7 @@ static class Scenes
         garage.brakeImage = Bar("brakeImage", panel);
         garage.handlingImage = Bar("handlingImage", panel);
         garage.powerImage = Bar("powerImage", panel);
-        garage.priceTxt = Text("priceTxt", Make("price", panel, false));
+        garage.priceTxt = Add<Text>("priceTxt", Make("price", panel, false));
         garage.Lock = Make("Lock", panel, false);
         garage.UnlockBtn = Button("UnlockBtn", panel, garage.OnclickBuy, false).gameObject;
         garage.playbtn = Button("playbtn", panel, garage.OnClickNext).gameObject;
@@ -232,7 +225,7 @@ static class Scenes
         game.tiltTick = Make("tiltTick", game.controlsPanel);
 
         game.instructionsPanel = Make("instructionsPanel", canvas, false);
-        game.instructionsText = Text("instructionsText", game.instructionsPanel);
+        game.instructionsText = Add<Text>("instructionsText", game.instructionsPanel);
         game.instructionsText.text = "Drive to the bus stop, open the door for the soldiers, then take them to the end point.";
         Button("CloseInstructions", game.instructionsPanel, game.CloseInstructions);
     }
@@ -256,14 +249,14 @@ static class Scenes
 
         var canvas = Make("Canvas");
         play.gameplay = Make("gameplay", canvas);
-        play.TimeTxt = Text("TimeTxt", play.gameplay);
+        play.TimeTxt = Add<Text>("TimeTxt", play.gameplay);
         Button("Pause", play.gameplay, play.OnclickPause);
         play.Pause = Make("Pause", canvas, false);
         play.LevelFailed = Make("LevelFailed", canvas, false);
         play.Levelcomplete = Make("Levelcomplete", canvas, false);
         Button("Resume", play.Pause, play.OnClickResume);
-        play.Earning = Text("Earning", play.Levelcomplete);
-        play.timecost = Text("timecost", play.Levelcomplete);
+        play.Earning = Add<Text>("Earning", play.Levelcomplete);
+        play.timecost = Add<Text>("timecost", play.Levelcomplete);
         play.next = Button("next", play.Levelcomplete, play.OnClickNext).gameObject;
         foreach (var panel in new[] { play.Pause, play.LevelFailed, play.Levelcomplete })
         {
