@@ -111,7 +111,7 @@ public static class Program
         if (GameManager.instance && gameObject == GameManager.instance.healthBar.gameObject)
             parts.Add($"health {GameManager.instance.vehicleTotalHealth}");
         Console.WriteLine(string.Join(" ", parts));
-        foreach (var child in gameObject.transform.children.Where(c => c.gameObject.active))
+        foreach (var child in gameObject.transform.children.Where(c => c.gameObject.activeSelf))
             Show(child.gameObject, indent + "  ");
     }
 }

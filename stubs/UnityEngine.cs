@@ -138,7 +138,6 @@ namespace UnityEngine
             set => localPosition = parent ? value - parent.position : value;
         }
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public void Rotate(float x, float y, float z) => rotation.eulerAngles += new Vector3(x, y, z);
     }
