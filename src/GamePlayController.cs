@@ -125,7 +125,7 @@ public class GamePlayController : MonoBehaviour
 	public void OnClickNext()
 	{
 		MissionTime = 70;
-        PlayerPrefs.SetInt ("SM", CurrentMission);
+        PlayerPrefs.SetInt ("SM", CurrentMission + 1);
         Levelcomplete.SetActive(false);
         Missions[CurrentMission].SetActive(false);
         CurrentMission = CurrentMission + 1;

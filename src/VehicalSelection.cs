@@ -258,6 +258,7 @@ public class VehicalSelection : MonoBehaviour {
             ss = "V" + BusNumber + "L";
             Lock.SetActive(false);
             UnlockBtn.SetActive(false);
+            priceTxt.transform.parent.gameObject.SetActive(false);
             playbtn.SetActive(true);
             priceTxt.text = VehicalPrices[BusNumber].ToString();
         }
@@ -496,6 +497,7 @@ public class VehicalSelection : MonoBehaviour {
             userCoinsText.text = playercoins.ToString();
             Lock.SetActive(false);
             UnlockBtn.SetActive(false);
+            priceTxt.transform.parent.gameObject.SetActive(false);
             playbtn.SetActive(true);
         }
         else

@@ -111,6 +111,8 @@ public class PlayTests : GameTest
         Assert.Equal((5000, 2), (Pref("PlayerCoins"), Pref("lock")));
         Run("click next");
         Assert.True(Shown("Mission2") && Time.timeScale == 1);
+        Run("click Pause", "click Restart", "wait 0.1");
+        Assert.True(Shown("Mission2") && !Shown("Mission1"));
     }
 
     [Fact]
