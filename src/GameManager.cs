@@ -46,7 +46,7 @@ public class GameManager : MonoBehaviour
         currentBus = PlayerPrefs.GetInt("CurrentBus");
         currentLevel = PlayerPrefs.GetInt("CurrentLevel");
         int mode = PlayerPrefs.GetInt("Mode");
-        busInstance = Instantiate(buses[currentBus], startPoint.position, startPoint.rotation) as GameObject;
+        busInstance = Instantiate(buses[currentBus], startPoint.position, startPoint.rotation);
 
         if (mode == 1)
         {

@@ -52,9 +52,9 @@ public class GamePlayController : MonoBehaviour
 		Time.timeScale = 1;
 
 		if (CurrentMission == 0) {
-			CurrentBus = Instantiate (Bus[CurrentVehical],StartP[CurrentMission].transform.position,StartP[CurrentMission].transform.rotation)as GameObject;
+			CurrentBus = Instantiate (Bus[CurrentVehical],StartP[CurrentMission].transform.position,StartP[CurrentMission].transform.rotation);
 		}else{
-			CurrentBus = Instantiate (Bus[CurrentVehical],StartP[CurrentMission].transform.position,StartP[CurrentMission].transform.rotation)as GameObject;
+			CurrentBus = Instantiate (Bus[CurrentVehical],StartP[CurrentMission].transform.position,StartP[CurrentMission].transform.rotation);
 		}
 
 		Missions [CurrentMission].SetActive (true);
