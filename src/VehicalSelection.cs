@@ -21,7 +21,7 @@ public class VehicalSelection : MonoBehaviour {
     public Text userCoinsText;
     public int[] VehicalPrices = new int[] { };
     public Text priceTxt;
-    string ss = string.Empty;
+    string lockKey = string.Empty;
 
     public Button rainButton;
     public Button snowButton;
@@ -255,7 +255,7 @@ public class VehicalSelection : MonoBehaviour {
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber - 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
+            lockKey = "V" + BusNumber + "L";
             Lock.SetActive(false);
             UnlockBtn.SetActive(false);
             priceTxt.transform.parent.gameObject.SetActive(false);
@@ -267,8 +267,8 @@ public class VehicalSelection : MonoBehaviour {
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber - 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            lockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(lockKey) == 0)
             {
                 priceTxt.transform.parent.gameObject.SetActive(true);
                 Lock.SetActive(true);
@@ -289,8 +289,8 @@ public class VehicalSelection : MonoBehaviour {
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber - 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            lockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(lockKey) == 0)
             {
                 priceTxt.transform.parent.gameObject.SetActive(true);
                 Lock.SetActive(true);
@@ -311,8 +311,8 @@ public class VehicalSelection : MonoBehaviour {
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber - 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            lockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(lockKey) == 0)
             {
                 priceTxt.transform.parent.gameObject.SetActive(true);
                 Lock.SetActive(true);
@@ -333,8 +333,8 @@ public class VehicalSelection : MonoBehaviour {
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber - 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            lockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(lockKey) == 0)
             {
                 priceTxt.transform.parent.gameObject.SetActive(true);
                 Lock.SetActive(true);
@@ -364,8 +364,8 @@ public class VehicalSelection : MonoBehaviour {
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber + 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            lockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(lockKey) == 0)
             {
                 priceTxt.transform.parent.gameObject.SetActive(true);
                 Lock.SetActive(true);
@@ -386,8 +386,8 @@ public class VehicalSelection : MonoBehaviour {
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber + 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            lockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(lockKey) == 0)
             {
                 priceTxt.transform.parent.gameObject.SetActive(true);
                 Lock.SetActive(true);
@@ -408,8 +408,8 @@ public class VehicalSelection : MonoBehaviour {
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber + 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            lockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(lockKey) == 0)
             {
                 priceTxt.transform.parent.gameObject.SetActive(true);
                 Lock.SetActive(true);
@@ -430,8 +430,8 @@ public class VehicalSelection : MonoBehaviour {
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber + 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            lockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(lockKey) == 0)
             {
                 priceTxt.transform.parent.gameObject.SetActive(true);
                 Lock.SetActive(true);
@@ -452,8 +452,8 @@ public class VehicalSelection : MonoBehaviour {
             Busues[BusNumber].SetActive(false);
             BusNumber = BusNumber + 1;
             Busues[BusNumber].SetActive(true);
-            ss = "V" + BusNumber + "L";
-            if (PlayerPrefs.GetInt(ss) == 0)
+            lockKey = "V" + BusNumber + "L";
+            if (PlayerPrefs.GetInt(lockKey) == 0)
             {
                 priceTxt.transform.parent.gameObject.SetActive(true);
                 Lock.SetActive(true);
@@ -492,8 +492,7 @@ public class VehicalSelection : MonoBehaviour {
             PlayerPrefs.SetInt("PlayerCoins", playercoins);
             // Marks the bus as bought under the "V{n}L" key that OnClickLeft and OnClickRight
             // read.
-            string ss = "V" + BusNumber + "L";
-            PlayerPrefs.SetInt(ss, 1);
+            PlayerPrefs.SetInt("V" + BusNumber + "L", 1);
             userCoinsText.text = playercoins.ToString();
             Lock.SetActive(false);
             UnlockBtn.SetActive(false);
