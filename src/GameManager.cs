@@ -109,36 +109,36 @@ public class GameManager : MonoBehaviour
 
     void SetVehicleControls()
     {
-        int x = PlayerPrefs.GetInt("Control");
-        if (x == 0)
+        int control = PlayerPrefs.GetInt("Control");
+        if (control == 0)
             Buttons();
-        else if (x == 1)
+        else if (control == 1)
             Steering();
         else
             Tilt();
     }
     void SetGamePlay()
     {
-        int x = PlayerPrefs.GetInt("Type");
-        if (x == 0)
+        int type = PlayerPrefs.GetInt("Type");
+        if (type == 0)
         {
             RenderSettings.ambientLight = Color.white;
             RenderSettings.skybox = daySkybox;
             directionalLight.intensity = 0.5f;
         }
-        else if (x == 1)
+        else if (type == 1)
         {
             RenderSettings.ambientLight = Color.grey;
             directionalLight.intensity = 0f;
             RenderSettings.skybox = nightSkybox;
         }
-        else if (x == 2)
+        else if (type == 2)
         {
             GameObject rainEffect = Instantiate(rain);
             rainEffect.transform.position = mapCam.position;
             rainEffect.transform.parent = mapCam;
         }
-        else if (x == 3)
+        else if (type == 3)
         {
             GameObject snowEffect = Instantiate(snow);
             snowEffect.transform.position = mapCam.position;
